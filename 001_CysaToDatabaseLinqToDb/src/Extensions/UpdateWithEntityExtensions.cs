@@ -1,0 +1,104 @@
+using CysaTo.Database.Abstractions.Entities;
+using LinqToDB;
+using LinqToDB.Common;
+using System;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Threading;
+using System.Threading.Tasks;
+using LinqToDB.Mapping;
+
+namespace CysaTo.Database.LinqToDb.Extensions
+{
+    public static class UpdateWithEntityExtensions
+    {
+        /// <summary>
+        /// Updates an entity in the database and returns the updated entity.
+        /// </summary>
+        /// <typeparam name="TEntity">The type of the entity to update.</typeparam>
+        /// <param name="dc">The data context.</param>
+        /// <param name="obj">The entity to update.</param>
+        /// <returns>The updated entity.</returns>
+        public static TEntity? UpdateWithEntity<TEntity>(this IDataContext dc, TEntity obj)
+            where TEntity : class, IBaseEntity, new()
+        {
+            LinqToDbHelpers.NullGuard(dc, obj);
+
+            var entityDescriptor = dc.MappingSchema.GetEntityDescriptor(typeof(TEntity));
+            var parameter = Expression.Parameter(typeof(TEntity));
+
+            // First throws when the mapping has no primary-key column. Only the first key column
+            // goes into the read-back filter, so any other key columns are not compared.
+            var memberInfo = entityDescriptor
+                .Columns
+                .First(c => c.IsPrimaryKey);
+
+            // Built before the update, so a key member that cannot be resolved throws before
+            // anything is written.
+            var propertyExpression = Expression.PropertyOrField(parameter, memberInfo.MemberName);
+
+            // The count of affected rows. Zero means no stored row matched, and the method then
+            // returns null without querying.
+            var updated = dc.Update(obj);
+
+            return updated == 0
+                ? null
+                : dc
+                    .GetTable<TEntity>()
+                    .Where(Expression
+                            .Lambda<Func<TEntity, bool>>(
+                                Expression
+                                    .Equal(
+                                        propertyExpression,
+                                        Expression.Constant(memberInfo.MemberAccessor.Getter?.Invoke(obj))
+                                    ),
+                                parameter
+                            )
+                    )
+                    .FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Same steps as UpdateWithEntity; the token is passed to both the update and the
+        /// read-back.
+        /// </summary>
+        public static async Task<TEntity?> UpdateWithEntityAsync<TEntity>(
+            this IDataContext dc,
+            TEntity obj,
+            CancellationToken cancellationToken = default
+        ) where TEntity : class, IBaseEntity, new()
+        {
+            LinqToDbHelpers.NullGuard(dc, obj);
+
+            var entityDescriptor = dc.MappingSchema.GetEntityDescriptor(typeof(TEntity));
+            var parameter = Expression.Parameter(typeof(TEntity));
+
+            var memberInfo = entityDescriptor
+                .Columns
+                .First(c => c.IsPrimaryKey);
+
+            var propertyExpression = Expression.PropertyOrField(parameter, memberInfo.MemberName);
+
+            // Follows the library-wide setting for resuming on the captured context.
+            var updated = await dc.UpdateAsync(obj, cancellationToken: cancellationToken)
+                .ConfigureAwait(Configuration.ContinueOnCapturedContext);
+
+            return updated == 0
+                ? null
+                : await dc
+                    .GetTable<TEntity>()
+                    .Where(Expression
+                            .Lambda<Func<TEntity, bool>>(
+                                Expression
+                                    .Equal(
+                                        propertyExpression,
+                                        Expression.Constant(memberInfo.MemberAccessor.Getter?.Invoke(obj))
+                                    ),
+                                parameter
+                            )
+                    )
+                    .FirstOrDefaultAsync(cancellationToken)
+                    .ConfigureAwait(Configuration.ContinueOnCapturedContext);
+        }
+    }
+}
