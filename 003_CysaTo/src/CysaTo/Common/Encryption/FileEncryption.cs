@@ -178,7 +178,7 @@ public class FileEncryption
 
             for (var i = 0; i < fileBytes; i++)
             {
-                read = cryptoStream.Read(buffer, 0, buffer.Length);
+                read = cryptoStream.ReadAtLeast(buffer, buffer.Length, false);
                 output.Write(buffer, 0, read);
                 cryptoHashStream.Write(buffer, 0, read);
 
@@ -190,7 +190,7 @@ public class FileEncryption
 
             if (bFileBytes > 0)
             {
-                read = cryptoStream.Read(buffer, 0, (int)bFileBytes);
+                read = cryptoStream.ReadAtLeast(buffer.AsSpan(0, (int)bFileBytes), (int)bFileBytes, false);
                 output.Write(buffer, 0, read);
                 cryptoHashStream.Write(buffer, 0, read);
 
@@ -210,7 +210,7 @@ public class FileEncryption
             var readFileHash = new byte[(hashAlgorithm.HashSize / 8)];
 
             // The 32 hash bytes follow the data inside the same encrypted stream.
-            read = cryptoStream.Read(readFileHash, 0, readFileHash.Length);
+            read = cryptoStream.ReadAtLeast(readFileHash, readFileHash.Length, false);
             if (readFileHash.Length != read ||
                 !Compare(readFileHash, computedFileHash))
                 throw new FileEncryptionException(

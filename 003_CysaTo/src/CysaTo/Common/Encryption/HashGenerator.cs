@@ -17,8 +17,8 @@ public class HashGenerator
     }
         
     /// <summary>
-    /// Each SHA case jumps to the shared code in Md5Hash. Md5Hash itself leaves hashAlgorithm null,
-    /// so it returns null. Input is hashed as UTF-8. With hexResult, bytes 0xAB 0x01 give "ab01";
+    /// Each SHA case jumps to the shared code in Md5Hash, which uses MD5 when no algorithm is set
+    /// yet. Input is hashed as UTF-8. With hexResult, bytes 0xAB 0x01 give "ab01";
     /// without it they give "AB01".
     /// </summary>
     public static string Hash(string input, HashType hashType, bool hexResult = true)
@@ -40,6 +40,7 @@ public class HashGenerator
                 hashAlgorithm = new SHA512Managed();
                 goto case HashType.Md5Hash;
             case HashType.Md5Hash:
+                hashAlgorithm ??= MD5.Create();
                 var inputBytes = Encoding.UTF8.GetBytes(input);
                 var hash = hashAlgorithm?.ComputeHash(inputBytes);
 
