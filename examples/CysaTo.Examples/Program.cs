@@ -3,3 +3,4 @@ using CysaTo.Examples;
 // Usage: dotnet run --project examples/CysaTo.Examples [MOBILPAY_SOAP_URL] [SMARTBILL_URL]
 RestExample.Run();
 CommonExample.Run();
+await JsonMapExample.Run();

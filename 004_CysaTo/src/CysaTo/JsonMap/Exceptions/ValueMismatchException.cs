@@ -18,4 +18,14 @@ namespace CysaTo.JsonMap.Exceptions
         {
         }
     }
+
+    /// <summary>
+    /// Raised when a required key is absent; the message names that key.
+    /// </summary>
+    public class MissingFieldException : Exception
+    {
+        public MissingFieldException(string property) : base($"The attribute '{property}' is missing")
+        {
+        }
+    }
 }

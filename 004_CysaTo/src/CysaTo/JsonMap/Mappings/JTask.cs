@@ -10,6 +10,11 @@ namespace CysaTo.JsonMap.Mappings
     {
         private readonly IEnumerable<Task> _tasks;
 
+        public JTask(JObject source)
+            : this(source, new List<Task>())
+        {
+        }
+
         private JTask(JObject source, IEnumerable<Task> tasks)
             : base(source)
         {

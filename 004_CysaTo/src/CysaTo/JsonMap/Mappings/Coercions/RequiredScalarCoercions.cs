@@ -135,7 +135,7 @@ namespace CysaTo.JsonMap.Mappings.Coercions
         {
             // A false result from TryMap is the only failure signal checked here. The exception is
             // thrown before the return, so a failed mapping never reaches the next chained call.
-            if (!JObjectExtensions.TryMap<TSource, TResult>(jTask, accessor))
+            if (!JObjectExtensions.TryReadProperty<TSource, TResult>(jTask, accessor))
             {
                 // The message puts the accessor's parameter name between two fixed texts, so the
                 // error names the field that failed.

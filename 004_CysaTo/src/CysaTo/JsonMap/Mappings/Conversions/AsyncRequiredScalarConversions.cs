@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using CysaTo.JsonMap.JTask;
 using JsonMapping2;
 using Newtonsoft.Json.Linq;
 using PropertyAccessors;
@@ -18,84 +17,84 @@ namespace CysaTo.JsonMap.Mappings.Conversions
         /// The lambda's parameter type selects the overload and must equal the conversion's input
         /// type. T is both the expression's result and the conversion's awaited result.
         /// </summary>
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<string, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<string, T>> mapping,
             Func<string, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<string, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<int, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<int, T>> mapping,
             Func<int, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<int, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<long, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<long, T>> mapping,
             Func<long, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<long, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<float, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<float, T>> mapping,
             Func<float, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<float, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<double, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<double, T>> mapping,
             Func<double, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<double, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<bool, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<bool, T>> mapping,
             Func<bool, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<bool, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<DateTime, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<DateTime, T>> mapping,
             Func<DateTime, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<DateTime, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<int?, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<int?, T>> mapping,
             Func<int?, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<int?, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<long?, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<long?, T>> mapping,
             Func<long?, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<long?, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<float?, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<float?, T>> mapping,
             Func<float?, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<float?, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<double?, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<double?, T>> mapping,
             Func<double?, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<double?, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<bool?, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<bool?, T>> mapping,
             Func<bool?, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<bool?, T>)mapping, conversion);
 
-        public static JTask.JTask
-            Required<T>(this JTask.JTask jTask, Expression<Func<DateTime?, T>> mapping,
+        public static JTask
+            Required<T>(this JTask jTask, Expression<Func<DateTime?, T>> mapping,
                 Func<DateTime?, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<DateTime?, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<Guid, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<Guid, T>> mapping,
             Func<Guid, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<Guid, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<Guid?, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<Guid?, T>> mapping,
             Func<Guid?, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<Guid?, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<JObject, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<JObject, T>> mapping,
             Func<JObject, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<JObject, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<decimal, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<decimal, T>> mapping,
             Func<decimal, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<decimal, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<decimal?, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<decimal?, T>> mapping,
             Func<decimal?, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<decimal?, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<short, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<short, T>> mapping,
             Func<short, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<short, T>)mapping, conversion);
 
-        public static JTask.JTask Required<T>(this JTask.JTask jTask, Expression<Func<short?, T>> mapping,
+        public static JTask Required<T>(this JTask jTask, Expression<Func<short?, T>> mapping,
             Func<short?, Task<T>> conversion) =>
             jTask.ScalarRequireAsync((PropertyAccessor<short?, T>)mapping, conversion);
 
@@ -103,7 +102,7 @@ namespace CysaTo.JsonMap.Mappings.Conversions
         /// As with arrays, the continuation is what joins the job. A missing field therefore shows
         /// up as a fault of the job's added task rather than being dropped.
         /// </summary>
-        private static JTask.JTask ScalarRequireAsync<TSource, TTarget>(this JTask.JTask jTask,
+        private static JTask ScalarRequireAsync<TSource, TTarget>(this JTask jTask,
             PropertyAccessor<TSource, TTarget> mapping, Func<TSource, Task<TTarget>> conversion) =>
             jTask + JObjectMappingExtensions.MapValueAsync(jTask, mapping, conversion).ContinueWith(task =>
             {
