@@ -123,7 +123,7 @@ public static class LinqToDbHelpers
     {
         entityDescriptor ??= dataContext.MappingSchema.GetEntityDescriptor(typeof(TEntity));
 
-        var pk = entityDescriptor.Columns.FirstOrDefault(c => c.MemberName == nameof(IActivableEntity.IsActive));
+        var pk = entityDescriptor.Columns.FirstOrDefault(c => c.MemberName == nameof(IActivableEntity.Active));
 
         return pk;
     }
@@ -303,11 +303,12 @@ public static class LinqToDbHelpers
 
         var parameter = Expression.Parameter(typeof(TEntity));
 
-        // Builds entity => ids.Contains(entity.Key) with the list embedded as a constant. The key
+        // Builds entity => ids.Contains(entity.Key) with the list embedded as a constant typed
+        // IList<TKey>, so an array passed as the list is translated like any other list. The key
         // member must be a property whose type is exactly TKey, because no conversion is inserted.
         // For example, a long? key with TKey = long makes Expression.Call throw.
         var predicate = Expression.Lambda<Func<TEntity, bool>>(
-            Expression.Call(Expression.Constant(ids),
+            Expression.Call(Expression.Constant(ids, typeof(IList<TKey>)),
                 method,
                 Expression.Property(parameter, pks.First().MemberName)
             ),

@@ -11,15 +11,15 @@ public static class JsonMapExample
 {
     private sealed class Order
     {
-        public string? Customer;
-        public IList<string>? Tags;
-        public IList<OrderLine>? Lines;
+        public string? Customer { get; set; }
+        public IList<string>? Tags { get; set; }
+        public IList<OrderLine>? Lines { get; set; }
     }
 
     private sealed class OrderLine
     {
-        public string? Sku;
-        public int Qty;
+        public string? Sku { get; set; }
+        public int Qty { get; set; }
     }
 
     public static async Task Run()

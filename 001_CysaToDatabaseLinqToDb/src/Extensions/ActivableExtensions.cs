@@ -9,7 +9,6 @@ using CysaTo.Database.Abstractions.Entities.Structure;
 using CysaTo.Database.Abstractions.Exceptions;
 using LinqToDB;
 using LinqToDB.Linq;
-using LinqToDB.Mapping;
 
 namespace CysaTo.Database.LinqToDb.Extensions
 {
@@ -102,7 +101,7 @@ namespace CysaTo.Database.LinqToDb.Extensions
         {
             entity.Active = true;
 
-            return await dataContext.UpdateAsync(entity, cancellationToken);
+            return await dataContext.UpdateAsync(entity, token: cancellationToken);
         }
 
         /// <summary>
@@ -184,7 +183,7 @@ namespace CysaTo.Database.LinqToDb.Extensions
         {
             entity.Active = false;
 
-            return await dataContext.UpdateAsync(entity, cancellationToken);
+            return await dataContext.UpdateAsync(entity, token: cancellationToken);
         }
 
         /// <summary>

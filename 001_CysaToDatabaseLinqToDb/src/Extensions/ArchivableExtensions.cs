@@ -61,7 +61,7 @@ public static class ArchivableExtensions
     {
         entity.ArchivedAt = useUtc ? DateTime.UtcNow : DateTime.Now;
 
-        return await dataContext.UpdateAsync(entity, cancellationToken: cancellationToken);
+        return await dataContext.UpdateAsync(entity, token: cancellationToken);
     }
 
     public static int UnarchiveByIds<TEntity, TKey>(
@@ -113,7 +113,7 @@ public static class ArchivableExtensions
     {
         entity.ArchivedAt = null;
 
-        return await dataContext.UpdateAsync(entity, cancellationToken: cancellationToken);
+        return await dataContext.UpdateAsync(entity, token: cancellationToken);
     }
 #nullable disable
     /// <summary>

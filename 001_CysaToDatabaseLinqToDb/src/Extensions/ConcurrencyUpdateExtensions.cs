@@ -66,8 +66,8 @@ public static class ConcurrencyUpdateExtensions
             var param = Expression.Parameter(typeof(TEntity));
             // Key and stamp are taken from the entity as it was read, so together they form the
             // optimistic-concurrency filter.
-            var pkv = primaryKeyColumnDescriptor.MemberAccessor.Getter?.Invoke(entity);
-            var cv = concurrencyStampColumnDescriptor.MemberAccessor.Getter?.Invoke(entity);
+            var pkv = primaryKeyColumnDescriptor.MemberAccessor.GetValue(entity);
+            var cv = concurrencyStampColumnDescriptor.MemberAccessor.GetValue(entity);
             var lambda1 = Expression.Equal(Expression.PropertyOrField(param, primaryKeyColumnDescriptor.MemberName),
                 Expression.Constant(pkv));
             var lambda2 = Expression.Equal(Expression.PropertyOrField(param, concurrencyStampColumnDescriptor.MemberName),
@@ -98,21 +98,16 @@ public static class ConcurrencyUpdateExtensions
                 var ma = entityDescriptor.Columns.FirstOrDefault(c => c.MemberName == "ModifiedAt");
                 if (ma != null)
                 {
-                    var updatableWithModifiedAt = updatable as IUpdatable<IModifiedAtEntity>;
-                    if (updatableWithModifiedAt != null)
-                    {
-                        p2 = Expression.Parameter(typeof(IModifiedAtEntity));
-                        updatableWithModifiedAt = updatableWithModifiedAt.Set(
-                            Expression.Lambda<Func<IModifiedAtEntity, DateTime?>>(
-                                Expression.Property(p2, typeof(IModifiedAtEntity).GetProperty(nameof(IModifiedAtEntity.ModifiedAt))!), p2),
-                            DateTime.Now);
-                    }
-                    updatable = (updatableWithModifiedAt as IUpdatable<TEntity>)!;
+                    updatable = updatable.Set(
+                        Expression.Lambda<Func<TEntity, DateTime?>>(
+                            Expression.Property(p2, typeof(IModifiedAtEntity).GetProperty(nameof(IModifiedAtEntity.ModifiedAt))!), p2),
+                        DateTime.Now);
                 }
             }
-            // Copies the remaining columns; audit columns, the key and SkipOnUpdate columns keep
-            // their stored values.
+            // Copies the remaining columns; audit columns, the key, the stamp set above and
+            // SkipOnUpdate columns keep their stored values.
             foreach (var columnDescriptor in entityDescriptor.Columns.Where(e => e.MemberName != "CreatedAt" &&
+                                                                                 e.MemberName != Constants.ConcurrententityMemberName &&
                                                                                  e.MemberName != "ModifiedAt" &&
                                                                                  e.MemberName != "DeletedAt" &&
                                                                                  !e.IsPrimaryKey &&
@@ -120,7 +115,7 @@ public static class ConcurrencyUpdateExtensions
             {
                 var setter = Expression.Lambda<Func<TEntity, object>>(
                     Expression.Convert(Expression.PropertyOrField(param, columnDescriptor.MemberName), typeof(object)), param);
-                var value = columnDescriptor.MemberAccessor.Getter?.Invoke(entity);
+                var value = columnDescriptor.MemberAccessor.GetValue(entity);
                 // Null members are not written, so a null property never clears a stored value.
                 if (value != null)
                 {

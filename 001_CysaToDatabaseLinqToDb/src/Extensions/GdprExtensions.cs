@@ -141,7 +141,7 @@ namespace CysaTo.Database.LinqToDb.Extensions
             foreach (var anonymizableProperty in properties)
             {
                 var columnDescriptor = entityDescriptor.Columns.FirstOrDefault(c => c.MemberName == anonymizableProperty.PropertyName);
-                var currentValue = columnDescriptor?.MemberAccessor.Getter?.Invoke(entityToAnonymize);
+                var currentValue = columnDescriptor?.MemberAccessor.GetValue(entityToAnonymize);
 
                 // Columns that are unmapped or null on the loaded record are left out of the
                 // UPDATE, so null stays null.

@@ -38,13 +38,13 @@ namespace CysaTo.Database.LinqToDb.Extensions
 
             var entityField = Expression.PropertyOrField(param, identity.MemberName);
 
-            // The returned identity value is the constant compared against the key member in the
-            // read-back filter.
+            // The returned identity value (a long on SQLite) is converted to the key member's type
+            // and compared against it in the read-back filter.
             var keyEntity = dc.InsertWithIdentity(obj);
 
             var query = dc.GetTable<TEntity>()
                 .Where(Expression
-                    .Lambda<Func<TEntity, bool>>(Expression.Equal(entityField, Expression.Constant(keyEntity)),
+                    .Lambda<Func<TEntity, bool>>(Expression.Equal(entityField, Expression.Convert(Expression.Constant(keyEntity), entityField.Type)),
                         param)
                 )
                 .FirstOrDefault();
@@ -76,11 +76,11 @@ namespace CysaTo.Database.LinqToDb.Extensions
 
             var entityField = Expression.PropertyOrField(param, identity.MemberName);
 
-            var keyEntity = await dc.InsertWithIdentityAsync(obj, cancellationToken: cancellationToken);
+            var keyEntity = await dc.InsertWithIdentityAsync(obj, token: cancellationToken);
 
             var query = await dc.GetTable<TEntity>()
                 .Where(Expression
-                    .Lambda<Func<TEntity, bool>>(Expression.Equal(entityField, Expression.Constant(keyEntity)),
+                    .Lambda<Func<TEntity, bool>>(Expression.Equal(entityField, Expression.Convert(Expression.Constant(keyEntity), entityField.Type)),
                         param)
                 )
                 .FirstOrDefaultAsync(cancellationToken);

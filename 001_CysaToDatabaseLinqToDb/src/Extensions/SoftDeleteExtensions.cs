@@ -69,7 +69,7 @@ namespace CysaTo.Database.LinqToDb.Extensions {
         var exp = Expression.Lambda<Func<TEntity, object?>>( 
           Expression.Convert(Expression.PropertyOrField(param, column.MemberName), typeof(object)), param);
         
-        var value = column.MemberAccessor.Getter?.Invoke(entity);
+        var value = column.MemberAccessor.GetValue(entity);
         
         update = update.Set(exp, value);
       }
@@ -127,7 +127,7 @@ namespace CysaTo.Database.LinqToDb.Extensions {
           update = update.Set(exp, now);
           // The column setter is run as well, so the mapped member holds the same time as the
           // interface property.
-          modifiedColumn.MemberAccessor.Setter?.Invoke(entity, now);
+          modifiedColumn.MemberAccessor.SetValue(entity, now);
         }
       }
 
@@ -143,7 +143,7 @@ namespace CysaTo.Database.LinqToDb.Extensions {
       var exp = Expression.Lambda<Func<TEntity, bool>>(
         Expression.Equal(
           Expression.PropertyOrField(param, primaryKeyColumn.MemberName),
-          Expression.Constant(primaryKeyColumn.MemberAccessor.Getter?.Invoke(entity))
+          Expression.Constant(primaryKeyColumn.MemberAccessor.GetValue(entity))
         ), param);
 
       return dataContext.GetTable<TEntity>().AsQueryable().Where(exp);
@@ -164,7 +164,7 @@ namespace CysaTo.Database.LinqToDb.Extensions {
           
       update = update.Set(exp, newGuid);
       // The entity holds the new Guid before the update executes, even if the update later fails.
-      rowVersionColumn.MemberAccessor.Setter?.Invoke(entity, newGuid);
+      rowVersionColumn.MemberAccessor.SetValue(entity, newGuid);
       
       return update;
     }

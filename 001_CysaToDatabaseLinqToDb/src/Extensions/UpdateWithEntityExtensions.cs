@@ -50,7 +50,7 @@ namespace CysaTo.Database.LinqToDb.Extensions
                                 Expression
                                     .Equal(
                                         propertyExpression,
-                                        Expression.Constant(memberInfo.MemberAccessor.Getter?.Invoke(obj))
+                                        Expression.Constant(memberInfo.MemberAccessor.GetValue(obj))
                                     ),
                                 parameter
                             )
@@ -80,7 +80,7 @@ namespace CysaTo.Database.LinqToDb.Extensions
             var propertyExpression = Expression.PropertyOrField(parameter, memberInfo.MemberName);
 
             // Follows the library-wide setting for resuming on the captured context.
-            var updated = await dc.UpdateAsync(obj, cancellationToken: cancellationToken)
+            var updated = await dc.UpdateAsync(obj, token: cancellationToken)
                 .ConfigureAwait(Configuration.ContinueOnCapturedContext);
 
             return updated == 0
@@ -92,7 +92,7 @@ namespace CysaTo.Database.LinqToDb.Extensions
                                 Expression
                                     .Equal(
                                         propertyExpression,
-                                        Expression.Constant(memberInfo.MemberAccessor.Getter?.Invoke(obj))
+                                        Expression.Constant(memberInfo.MemberAccessor.GetValue(obj))
                                     ),
                                 parameter
                             )
