@@ -5,3 +5,12 @@ DatabaseExample.Run();
 RestExample.Run();
 CommonExample.Run();
 await JsonMapExample.Run();
+
+if (args.Length > 0)
+{
+    await MobilPaySoapExample.Run(args[0]);
+}
+else
+{
+    Console.WriteLine("(no MobilPay SOAP URL given: the 006 example is skipped)");
+}

@@ -17,6 +17,19 @@ namespace CysaTo.MobilPay.Soap.Services
     /// </summary>
     public class MobilPaySoapClient : ClientBase<IMobilPaySoap>, IMobilPaySoap
     {
+        public MobilPaySoapClient(EndpointConfiguration endpointConfiguration)
+            : base(GetBindingForEndpoint(endpointConfiguration), GetEndpointAddress(endpointConfiguration))
+        {
+        }
+
+        /// <summary>
+        /// Points the client at another address, such as a gateway stand-in on this machine.
+        /// </summary>
+        public MobilPaySoapClient(Binding binding, EndpointAddress remoteAddress)
+            : base(binding, remoteAddress)
+        {
+        }
+
         /// <summary>
         /// Explicit implementation, so callers holding the class see only the overload that takes
         /// the bare request model.

@@ -25,7 +25,7 @@ namespace CysaTo.MobilPay.Soap.Models.Response
         private int? _cmpId;
         private string _cmpName;
         private string _reqInstallments;
-        private int _isFinal;
+        private int? _isFinal;
         private int? _status;
         private string _currency;
         private string _imageTh;
@@ -92,11 +92,11 @@ namespace CysaTo.MobilPay.Soap.Models.Response
         }
 
         /// <summary>
-        /// IsFinal is a non-nullable int despite IsNullable = true. A nil or missing is_final
-        /// element deserializes to 0, so 0 cannot be told apart from an absent value.
+        /// IsFinal is nullable like the other optional numbers, so a nil or missing is_final
+        /// element reads as null and is told apart from 0.
         /// </summary>
         [XmlElement("is_final", Form = XmlSchemaForm.Unqualified, IsNullable = true)]
-        public int IsFinal
+        public int? IsFinal
         {
             get { return this._isFinal; }
             set { this._isFinal = value; }
