@@ -5,6 +5,7 @@ DatabaseExample.Run();
 RestExample.Run();
 CommonExample.Run();
 await JsonMapExample.Run();
+MobilPayXmlExample.Run();
 
 if (args.Length > 0)
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using CysaTo.MobilPay.Soap.Models;
 
 namespace CysaTo.MobilPay.Models.Xml.Response
 {
