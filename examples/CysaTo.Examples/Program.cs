@@ -15,3 +15,12 @@ else
 {
     Console.WriteLine("(no MobilPay SOAP URL given: the 006 example is skipped)");
 }
+
+if (args.Length > 1)
+{
+    await SmartBillExample.Run(args[1]);
+}
+else
+{
+    Console.WriteLine("(no SmartBill URL given: the 007 example is skipped)");
+}

@@ -47,14 +47,14 @@ namespace DocumentMapping
         }
 
         /// <summary>
-        /// Only Factura maps to "invoice"; every other DocumentType value, including ones added
+        /// Only Invoice maps to "invoice"; every other DocumentType value, including ones added
         /// later, becomes "estimate".
         /// </summary>
         private static string ToDocumentString(this DocumentType i)
         {
             return i switch
             {
-                DocumentType.Factura => "invoice",
+                DocumentType.Invoice => "invoice",
                 _ => "estimate",
             };
         }

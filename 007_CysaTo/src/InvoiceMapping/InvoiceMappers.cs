@@ -71,9 +71,8 @@ namespace InvoiceMapping
         /// <returns>The converted <see cref="DocumentBusinessKeyDto"/> object.</returns>
         private static DocumentBusinessKeyDto? GetDocumentBusinessKeyDto(this Invoice invoice)
         {
-            // The call is on a non-null extension method, so a null Estimate throws instead of
-            // returning null.
-            return invoice.Estimate.ToDocumentBusinessKeyDto();
+            // An invoice with no Estimate sends none.
+            return invoice.Estimate?.ToDocumentBusinessKeyDto();
         }
 
         /// <summary>
@@ -83,9 +82,8 @@ namespace InvoiceMapping
         /// <returns>The converted <see cref="InvoicePaymentDto"/> object.</returns>
         private static InvoicePaymentDto? GetPaymentDto(this Invoice invoice)
         {
-            // A null Payment throws inside ToInvoicePaymentDto, not returning the null the
-            // signature allows.
-            return invoice.Payment.ToInvoicePaymentDto();
+            // An invoice with no Payment sends none.
+            return invoice.Payment?.ToInvoicePaymentDto();
         }
 
 

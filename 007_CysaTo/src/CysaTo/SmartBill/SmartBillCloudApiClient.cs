@@ -244,16 +244,8 @@ namespace CysaTo.SmartBill
             {
                 response.Message = response.Message.DecodeBase64();
             }
-            else
-            {
-                response = await ExecuteTypedAsync<SmartBillCloudResponse>(request);
-            }
 
-            if (response != null)
-            {
-                // The payment's Number is taken from whichever response is held at this point.
-                payment.Number = response.Number;
-            }
+            payment.Number = response.Number;
 
             return response;
         }
@@ -393,7 +385,7 @@ namespace CysaTo.SmartBill
             // Diacritics are stripped from the whole serialized JSON, including customer names and
             // product texts, so the server receives only the stripped characters.
             string jsonBody = JsonConvert.SerializeObject(value: body, settings).RemoveDiacritics();
-            request.AddStringBody(body: jsonBody, ContentType.Json);
+            request.AddStringBody(body: jsonBody, "application/json");
             return request;
         }
 
@@ -407,7 +399,7 @@ namespace CysaTo.SmartBill
             var request = new RestRequest(uri, Method.Delete);
             // This DELETE body goes through the client's configured Newtonsoft serializer, so
             // diacritics are not removed here, unlike in POST bodies.
-            request.AddJsonBody(body, ContentType.Json);
+            request.AddJsonBody(body, "application/json");
             return request;
         }
 

@@ -17,14 +17,13 @@ namespace CysaTo.SmartBill.Extensions
         /// <returns>The converted SeriesInfo object.</returns>
         public static SeriesInfo ToSeriesInfo(this SeriesInfoDto seriesInfoDto)
         {
-            // Type is upper-cased before a case-sensitive Enum.Parse, so SeriesType members must
-            // be named in upper case; a null type throws NullReferenceException and an unknown one
-            // throws ArgumentException.
+            // Type is parsed ignoring case, so "invoice" and "INVOICE" both give Invoice; a null
+            // type throws NullReferenceException and an unknown one throws ArgumentException.
             return new SeriesInfo
             {
                 Name = seriesInfoDto.Name,
                 NextNumber = seriesInfoDto.NextNumber,
-                Type = (SeriesType)Enum.Parse(typeof(SeriesType), seriesInfoDto.Type.ToUpper())
+                Type = (SeriesType)Enum.Parse(typeof(SeriesType), seriesInfoDto.Type.ToUpper(), true)
             };
         }
     }
