@@ -36,7 +36,7 @@ public class JsonMapTests
 
     private static JObject Json() => JObject.Parse($$"""
         {
-          "id": 12, "name": "Ana", "age": "31", "balance": 12.5,
+          "id": 12, "name": "Ana", "age": "31", "balance": 12.5, "key": "{{Key}}",
           "address": { "city": "Cluj" }, "kind": "vip", "tags": ["a", "b"],
           "lines": [ { "qty": 2, "sku": "X" }, { "qty": 5, "sku": "Y" } ]
         }
@@ -46,14 +46,12 @@ public class JsonMapTests
     public async Task RequiredScalars_MapIntoTargets()
     {
         var person = new Person();
-        var json = Json();
-        json["key"] = Key;
 
-        await json.MapAsync()
+        await Json().MapAsync()
             .Required((string name) => person.Name)
             .Required((int age) => person.Age)
             .Required((decimal balance) => person.Balance)
-            .Required((Guid key) => person.Key)
+            .Required((string key) => person.Key)
             .Required((JObject address) => person.Address);
 
         Assert.Equal("Ana", person.Name);
