@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -56,10 +57,10 @@ namespace CysaTo.MobilPay.Soap
             using (var sha1 = new SHA1Managed())
             {
                 // The field order inside the string is part of the signature; reordering it
-                // produces a different hash.
+                // produces a different hash. The amount is written in the invariant culture.
                 var digestValueBytes =
                     sha1.ComputeHash(
-                        Encoding.UTF8.GetBytes($"{hash}{orderId}{orderAmount}{orderCurrency}{accountId}"));
+                        Encoding.UTF8.GetBytes($"{hash}{orderId}{orderAmount?.ToString(CultureInfo.InvariantCulture)}{orderCurrency}{accountId}"));
                 // x2 - produces a string of hexadecimal numbers
                 var builder = new StringBuilder(digestValueBytes.Length * 2);
 

@@ -21,6 +21,8 @@ public class CommonTests
         Assert.Equal(" ", " ".RemoveDiacritics());
         Assert.Equal("a &lt; b", "a < b".EscapeXml());
         Assert.Equal("plain", "plain".EscapeXml());
+        Assert.Equal("Fish &amp; Chips", "Fish & Chips".EscapeXml());
+        Assert.Equal("say &quot;hi&quot;", "say \"hi\"".EscapeXml());
         Assert.Equal("<a & 'b'> &lt;", "&lt;a &amp; &apos;b&apos;&gt; &amp;lt;".UnescapeXml());
         Assert.Equal("cba", "abc".ReverseString());
         Assert.Equal("abc", " a\tb\nc ".RemoveWhitespace());
@@ -98,10 +100,20 @@ public class CommonTests
     [Fact]
     public void NumberRepresenting_WritesAmountsInWords()
     {
-        Assert.Equal("одна dollar", new NumberRepresenting(1m, "en-US", true).ToString());
-        Assert.Equal("двадцять п’ять з гривні", new NumberRepresenting(25m, "uk-UA", true, true).ToString());
-        Assert.Equal("дванадцять dollars і тридцять чотири cents", new NumberRepresenting(12.34m, "en-US", true).ToString());
-        Assert.Equal("двадцятьп’ятьгривні", new NumberRepresenting(25m, "uk-UA").ToString());
+        string Words(decimal amount, string currency = "uk-UA") => new NumberRepresenting(amount, currency, true).ToString();
+
+        Assert.Equal("двадцять одна гривня", Words(21m));
+        Assert.Equal("сорок дві гривні", Words(42m));
+        Assert.Equal("одинадцять гривень", Words(11m));
+        Assert.Equal("двісті сорок п’ять гривень", Words(245m));
+        Assert.Equal("дві тисячі двадцять шість гривень", Words(2026m));
+        Assert.Equal("сорок п’ять тисяч шістсот сімдесят вісім гривень", Words(45678m));
+        Assert.Equal("один мільйон двісті п’ятдесят тисяч гривень", Words(1250000m));
+        Assert.Equal("дванадцять гривень і тридцять чотири копійки", Words(12.34m));
+        Assert.Equal("одна dollar", Words(1m, "en-US"));
+        Assert.Equal("п’ять рублей", Words(5m, "ru-RU"));
+        Assert.Equal("двадцять п’ять з гривень", new NumberRepresenting(25m, "uk-UA", true, true).ToString());
+        Assert.Equal("двадцятьп’ятьгривень", new NumberRepresenting(25m, "uk-UA").ToString());
     }
 
     [Theory]
@@ -143,6 +155,7 @@ public class CommonTests
             Assert.Equal(size, progress);
             Assert.Equal(32 + (16 + size + 32) / 16 * 16 + 16, new FileInfo(encrypted).Length);
 
+            File.WriteAllBytes(decrypted, new byte[5000]);
             FileEncryption.DecryptFile(encrypted, decrypted, "secret", null);
             Assert.Equal(bytes, File.ReadAllBytes(decrypted));
 

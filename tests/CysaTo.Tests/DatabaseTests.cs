@@ -142,7 +142,7 @@ public class DatabaseTests : IDisposable
         var other = Load(2);
         other.Name = "Renamed";
         Assert.Equal(1, await _db.SoftDeleteAsync(other, updateAllFields: true));
-        Assert.Equal("Renamed", Load(2).Name);
+        Assert.Equal(("Renamed", true), (Load(2).Name, Load(2).DeletedAt.HasValue));
 
         Assert.Equal(1, _db.Restore(person));
         stored = Load(1);

@@ -157,6 +157,8 @@ public sealed class MobilPaySoapTests : IAsyncLifetime
         {
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Assert.Equal("990239afb523a60d966326cba40cfa18ee2dbc75", Helpers.ComputeAccountHash("password", "1", 10.5f, "RON", "acc"));
+            CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("ro-RO");
+            Assert.Equal("990239afb523a60d966326cba40cfa18ee2dbc75", Helpers.ComputeAccountHash("password", "1", 10.5f, "RON", "acc"));
         }
         finally
         {

@@ -94,6 +94,7 @@ public class MobilPayXmlTests
                 <original_amount>25.00</original_amount>
                 <processed_amount>24.50</processed_amount>
                 <pan_masked>411111****1111</pan_masked>
+                <rrn>412345678901</rrn>
                 <error code="0">Approved</error>
               </mobilpay>
             </order>
@@ -104,6 +105,7 @@ public class MobilPayXmlTests
         Assert.Equal(("confirmed", "abc", 991), (confirm.Action, confirm.Crc, confirm.Purchase));
         Assert.Equal("ana@mail.test", confirm.Customer!.Email);
         Assert.Equal((25.00m, 24.50m), (confirm.OriginalAmount, confirm.ProcessedAmount));
+        Assert.Equal("412345678901", confirm.Rrn);
         Assert.Equal(("0", "Approved"), (confirm.Error!.Code, confirm.Error.Message));
     }
 

@@ -72,7 +72,7 @@ public class FileEncryption
     public static void EncryptFile(string inFile, string outFile, string password, CryptoProgressCallBack callback)
     {
         using var input = File.OpenRead(inFile);
-        using var output = File.OpenWrite(outFile);
+        using var output = File.Create(outFile);
         var fileLength = input.Length;
         // After each 128 KiB block the callback receives (0, file length, bytes done so far).
         var intFileLength = (int)fileLength;
@@ -137,7 +137,7 @@ public class FileEncryption
     public static void DecryptFile(string inFile, string outFile, string password, CryptoProgressCallBack callback)
     {
         using var input = File.OpenRead(inFile);
-        using var output = File.OpenWrite(outFile);
+        using var output = File.Create(outFile);
 
         var intFileLength = (int)input.Length;
         var buffer = new byte[128 * 1024];

@@ -52,11 +52,6 @@ public static class StringExtensions
             return s;
         }
 
-        if (SecurityElement.IsValidText(s))
-        {
-            return s;
-        }
-
         return SecurityElement.Escape(s);
     }
 

@@ -81,35 +81,36 @@ namespace CysaTo.Common.Generators
                 "дев’яносто"
             };
 
-            // ConvertNumber looks entries up by digit count. Keys 3, 4, 7 and 10 give the word
-            // after the leading digit. Entry 0 holds the forms it uses for one and two.
+            // ConvertNumber looks entries up by digit count. Key 3 holds the hundreds words by
+            // leading digit; keys 4, 7 and 10 hold the one, few and many forms of the word after
+            // the leading digit. Entry 0 holds the feminine forms of one and two.
             _decades = new Dictionary<int, string[]>
             {
-                {0, new[] {"одна", "два", "одна"}},
-                {3, new[] {"триста", "триста"}},
-                {4, new[] {"чотириста", "чотириста"}},
-                {7, new[] {"сімсот", "сімсот"}},
-                {10, new[] {"двістї", "двістї"}},
+                {0, new[] {"", "одна", "дві"}},
+                {3, new[] {"", "сто", "двісті", "триста", "чотириста", "п’ятсот", "шістсот", "сімсот", "вісімсот", "дев’ятсот"}},
+                {4, new[] {"тисяча", "тисячі", "тисяч"}},
+                {7, new[] {"мільйон", "мільйони", "мільйонів"}},
+                {10, new[] {"мільярд", "мільярди", "мільярдів"}},
                 {13, new[] {"тринадцять тисяч", "тринадцять тисяч"}},
                 {19, new[] {"один мільйон", "два мільйона"}}
             };
 
-            // ToString reads these by index: 0 is the singular whole unit, 1 the plural whole
-            // unit, 2 the singular cents and 3 the plural cents.
+            // ToString reads these by index: 0 to 2 are the one, few and many forms of the whole
+            // unit, 3 to 5 those of the cents.
             _currencies = new Dictionary<string, string[]>
             {
                 {
                     "uk-UA",
                     new[]
-                    {"гривня", "гривні", "копійка", "копійок"}
+                    {"гривня", "гривні", "гривень", "копійка", "копійки", "копійок"}
                 },
                 {
                     "en-US",
-                    new[] {"dollar", "dollars", "cent", "cents"}
+                    new[] {"dollar", "dollars", "dollars", "cent", "cents", "cents"}
                 },
                 {
                     "ru-RU",
-                    new[] {"рубль", "рубля", "копейка", "копеек"}
+                    new[] {"рубль", "рубля", "рублей", "копейка", "копейки", "копеек"}
                 }
             };
 
@@ -151,8 +152,8 @@ namespace CysaTo.Common.Generators
                 && number % 100 <= 99)
                 sb.Append("з ");
 
-            // Only exactly 1 takes the singular. 0 and 21 take the plural.
-            sb.Append(number == 1 ? _currencies[_currency][0] : _currencies[_currency][1]);
+            // The last digits choose the form: 1 and 21 take the one form, 2 and 22 the few form.
+            sb.Append(_currencies[_currency][FormIndex(number)]);
 
             // Zero hundredths end the text with no cents part.
             if (remains <= 0) 
@@ -161,7 +162,7 @@ namespace CysaTo.Common.Generators
                     : sb.ToString().Replace(" ", string.Empty);
 
             var copeek = new StringBuilder();
-            ConvertNumber(remains, remains, copeek, true);
+            ConvertNumber(remains, remains, copeek, false);
             copeek.Append(" ");
 
             if (_appendCurrency
@@ -169,7 +170,7 @@ namespace CysaTo.Common.Generators
                 && remains % 100 <= 99)
                 copeek.Append("з ");
 
-            copeek.Append(remains == 1 ? _currencies[_currency][2] : _currencies[_currency][3]);
+            copeek.Append(_currencies[_currency][3 + FormIndex(remains)]);
 
             sb.AppendFormat(" {0} {1}", "і", copeek);
             return _capitalized 
@@ -179,8 +180,8 @@ namespace CysaTo.Common.Generators
 
         /// <summary>
         /// Appends the words for n by writing its leading digit or group and then recursing on the
-        /// rest. isMask is true for the cents part and changes the word used for a trailing 2.
-        /// Negative n writes nothing.
+        /// rest. isMask is true for the count of millions and billions, which takes the masculine
+        /// один and два; elsewhere one and two are feminine. Negative n writes nothing.
         /// </summary>
         private void ConvertNumber(long n,long c, StringBuilder sb, bool isMask)
         {
@@ -201,15 +202,12 @@ namespace CysaTo.Common.Generators
                         sb.Append(" ");
                     else sb.Append(" ");
 
-                    if (decimals == 2 && !isMask)
-                        sb.Append(_decades[0][2]);
-                    else sb.Append(_oNumbers[decimals]);
+                    sb.Append(decimals <= 2 && !isMask ? _decades[0][decimals] : _oNumbers[decimals]);
                     return;
                 }
 
-                // A single digit alone uses _decades[0][0] for 1. A lone 0 appends an empty
-                // string.
-                sb.Append(decimals == 1 ? _decades[0][0] : _oNumbers[decimals]);
+                // A lone 0 appends an empty string.
+                sb.Append(decimals <= 2 && !isMask ? _decades[0][decimals] : _oNumbers[decimals]);
                 return;
             }
 
@@ -244,28 +242,23 @@ namespace CysaTo.Common.Generators
 
                     break;
                 case 3:
-                case 4:
                     if (sb.Length > 0)
                         sb.Append(" ");
-                    switch (dec)
-                    {
-                        case 1:
-                            sb.AppendFormat("{0} {1}", _decades[0][1], _decades[lenght][0]);
-                            break;
-                        case 2:
-                            sb.AppendFormat("{0} {1}", _decades[0][2], _decades[lenght][1]);
-                            break;
-                        default:
-                            sb.AppendFormat("{0} {1}", _oNumbers[dec], _decades[lenght][1]);
-                            break;
-                    }
+                    sb.Append(_decades[lenght][dec]);
+                    break;
+                // The leading digit counts thousands, millions or billions.
+                case 4:
+                case 7:
+                case 10:
+                    ConvertNumber(dec, c, sb, lenght > 4);
+                    sb.AppendFormat(" {0}", _decades[lenght][FormIndex(dec)]);
                     break;
                 // The first two digits are written as the thousands count. For example, 45 678
                 // recurses on 45 and leaves n at 678. For 40 123, digit is 0 and n stays 123.
                 case 5:
                     var digit = (int) (n/(long) Math.Pow(10, lenght - 2));
-                    ConvertNumber((dec*10) + digit, c, sb, isMask);
-                    sb.AppendFormat(" {0}", _decades[4][1]);
+                    ConvertNumber((dec*10) + digit, c, sb, false);
+                    sb.AppendFormat(" {0}", _decades[4][FormIndex((dec*10) + digit)]);
                     if (n > 999)
                         n = (long) (n - digit*Math.Pow(10, lenght - 2));
                     break;
@@ -275,30 +268,16 @@ namespace CysaTo.Common.Generators
                     var first = (int) (n/(long) Math.Pow(10, lenght - 2));
                     n = (long) (n - first*Math.Pow(10, lenght - 2));
                     var second = (int) (n/(long) Math.Pow(10, lenght - 3));
-                    ConvertNumber((dec*100) + (first*10) + second, c, sb, isMask);
-                    sb.AppendFormat(" {0}", _decades[4][1]);
+                    ConvertNumber((dec*100) + (first*10) + second, c, sb, false);
+                    sb.AppendFormat(" {0}", _decades[4][FormIndex((dec*100) + (first*10) + second)]);
                     if (n > 999)
                         n = (long) (n - second*Math.Pow(10, lenght - 3));
 
                     break;
-                case 7:
-                    switch (dec)
-                    {
-                        case 1:
-                            sb.AppendFormat("{0} {1}", _decades[0][0], _decades[lenght][0]);
-                            break;
-                        case 2:
-                            sb.AppendFormat("{0} {1}", _decades[0][2], _decades[lenght][1]);
-                            break;
-                        default:
-                            sb.AppendFormat("{0} {1}", _oNumbers[dec], _decades[lenght][1]);
-                            break;
-                    }
-                    break;
                 case 8:
                     var dgs = (int) (n/(long) Math.Pow(10, lenght - 2));
-                    ConvertNumber((dec*10) + dgs, c, sb, isMask);
-                    sb.AppendFormat(" {0}", _decades[7][1]);
+                    ConvertNumber((dec*10) + dgs, c, sb, true);
+                    sb.AppendFormat(" {0}", _decades[7][FormIndex((dec*10) + dgs)]);
                     if (n > 999999)
                         n = (long) (n - dgs*Math.Pow(10, lenght - 2));
                     break;
@@ -306,29 +285,26 @@ namespace CysaTo.Common.Generators
                     var first1 = (int) (n/(long) Math.Pow(10, lenght - 2));
                     n = (long) (n - first1*Math.Pow(10, lenght - 2));
                     var second1 = (int) (n/(long) Math.Pow(10, lenght - 3));
-                    ConvertNumber((dec*100) + (first1*10) + second1, c, sb, isMask);
-                    sb.AppendFormat(" {0}", _decades[7][1]);
+                    ConvertNumber((dec*100) + (first1*10) + second1, c, sb, true);
+                    sb.AppendFormat(" {0}", _decades[7][FormIndex((dec*100) + (first1*10) + second1)]);
                     if (n > 999999)
                         n = (long) (n - second1*Math.Pow(10, lenght - 3));
-                    break;
-                case 10:
-                    switch (dec)
-                    {
-                        case 1:
-                            sb.AppendFormat("{0} {1}", _decades[0][0], _decades[lenght][0]);
-                            break;
-                        case 2:
-                            sb.AppendFormat("{0} {1}", _decades[0][2], _decades[lenght][1]);
-                            break;
-                        default:
-                            sb.AppendFormat("{0} {1}", _oNumbers[dec], _decades[lenght][1]);
-                            break;
-                    }
                     break;
             }
 
             // n shrinks on every pass, so the recursion ends in the branch for numbers under 10.
             ConvertNumber(n, c, sb, isMask);
+        }
+
+        /// <summary>
+        /// The form a count takes: 0 for one (1, 21), 1 for few (2–4, 22) and 2 for many (0, 5–20,
+        /// 111 and the like).
+        /// </summary>
+        private static int FormIndex(long n)
+        {
+            if (n % 100 >= 11 && n % 100 <= 14 || n % 10 == 0 || n % 10 >= 5)
+                return 2;
+            return n % 10 == 1 ? 0 : 1;
         }
     }
 }

@@ -94,7 +94,7 @@ namespace CysaTo.MobilPay.Models.Xml.Response
         /// RRN transaction ID - retrieval reference number
         /// </summary>
         [XmlElement("rrn")]
-        public int? Rrn { get; set; }
+        public string? Rrn { get; set; }
 
         /// <summary>
         /// Error details
