@@ -148,7 +148,18 @@ public sealed class SmartBillStore
             throw new StandInError("A document needs companyVatCode, seriesName and at least one product");
         }
 
-        var total = products.Sum(p => Math.Round(p.Quantity * p.Price * (p.IsTaxIncluded ? 1 : 1 + p.TaxPercentage / 100), 2));
+        // A discount line takes off its value (with its VAT unless prices include it) or a share of
+        // the NumberOfItems lines before it.
+        var lines = new List<decimal>();
+        foreach (var p in products)
+        {
+            var vat = p.IsTaxIncluded ? 1 : 1 + p.TaxPercentage / 100;
+            lines.Add(!p.IsDiscount ? Math.Round(p.Quantity * p.Price * vat, 2)
+                : p.DiscountType == 2 ? -Math.Round(lines.TakeLast(p.NumberOfItems ?? 1).Sum() * (p.DiscountPercentage ?? 0) / 100, 2)
+                : -Math.Round(Math.Abs(p.DiscountValue ?? 0) * vat, 2));
+        }
+
+        var total = lines.Sum();
         lock (_sync)
         {
             var document = new Document(kind, cif, series, NextNumber(cif, series, seriesType), client ?? "", total, products);
@@ -218,7 +229,7 @@ public sealed class SmartBillStore
 
         var id = Guid.NewGuid().ToString("N");
         string? number = null;
-        if (payment.Type != "Bon")
+        if (payment.Type != "Bon" && !string.IsNullOrEmpty(payment.SeriesName))
         {
             lock (_sync)
             {
@@ -262,7 +273,8 @@ public sealed class SmartBillStore
 
     /// <summary>
     /// The deletion names the payment type by its label ("Ordin de plată"), the creation by the
-    /// enum member name ("OrdinPlata"): both are folded to letters only before they are compared.
+    /// same label with its diacritics stripped by the client: both are folded to letters only
+    /// before they are compared.
     /// </summary>
     public string DeletePayment(PaymentToDeleteDto payment)
     {
@@ -292,10 +304,9 @@ public sealed class SmartBillStore
 
     public object[] Series(string cif, string? type)
     {
-        var code = type switch { "invoice" => "f", "proforma" => "p", "receipt" => "c", _ => null };
         lock (_sync)
         {
-            return _series.Where(s => s.Key.Cif == cif && (code == null || s.Value.Type == code))
+            return _series.Where(s => s.Key.Cif == cif && (type == null || s.Value.Type == type))
                 .Select(s => (object)new { name = s.Key.Series, nextNumber = s.Value.Next, type = s.Value.Type }).ToArray();
         }
     }

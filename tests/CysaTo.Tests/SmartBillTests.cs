@@ -71,6 +71,15 @@ public sealed class SmartBillTests : IAsyncLifetime
         Assert.Contains("deleted", await _client.DeleteInvoiceAsync(Cif, "FCT", "0001"));
         await Assert.ThrowsAsync<ValidationException>(() => _client.GetInvoicePdfAsync(Cif, "FCT", "0001"));
         Assert.Equal("Document FCT 0001 does not exist", (await Assert.ThrowsAsync<ValidationException>(() => _client.CancelInvoiceAsync(Cif, "FCT", "0001"))).Message);
+
+        var discounted = NewInvoice();
+        discounted.Products =
+        [
+            new() { Name = "Lampa", Quantity = 2, Price = 100m, TaxName = "Normala", TaxPercentage = 19, Currency = "RON" },
+            new() { Name = "Reducere", IsDiscount = true, DiscountType = DiscountType.Procentual, DiscountPercentage = 10, NumberOfItems = 1, TaxPercentage = 19 },
+        ];
+        var number = await _client.CreateInvoiceAsync(discounted);
+        Assert.Equal(214.20m, (await _client.GetPaymentStatusAsync(Cif, "FCT", number!))!.InvoiceTotalAmount);
     }
 
     [Fact]
@@ -94,11 +103,12 @@ public sealed class SmartBillTests : IAsyncLifetime
         var receipt = new Payment
         {
             CompanyVatCode = Cif, SeriesName = "CHT", Type = PaymentType.Chitanta, Value = 40m, Currency = "RON",
-            IssueDate = new DateTime(2026, 3, 6), Client = new Client { Name = "Ana" }, Invoices = invoices, Products = [],
+            IssueDate = new DateTime(2026, 3, 6), Client = new Client { Name = "Ana" }, Invoices = invoices,
         };
         Assert.Equal("0001", (await _client.CreatePaymentAsync(receipt))!.Number);
         Assert.Equal("0001", receipt.Number);
-        Assert.Equal(40m, (await _client.GetPaymentStatusAsync(Cif, "FCT", "0001"))!.PaidAmount);
+        var status = (await _client.GetPaymentStatusAsync(Cif, "FCT", "0001"))!;
+        Assert.Equal((40m, 98m), (status.PaidAmount, status.UnpaidAmount));
 
         var bon = new Payment
         {
@@ -128,10 +138,13 @@ public sealed class SmartBillTests : IAsyncLifetime
     public async Task SeriesTaxesAndEmail_AnswerFromWhatIsKept()
     {
         await _client.CreateInvoiceAsync(NewInvoice());
+        await _client.CreateEstimateAsync(new Estimate { CompanyVatCode = Cif, SeriesName = "PRF", Client = new Client { Name = "Ana" }, Products = Products() });
 
         var series = Assert.Single((await _client.GetSeriesAsync(Cif, SeriesType.Invoice))!);
         Assert.Equal(("FCT", 2L, SeriesType.Invoice), (series.Name, series.NextNumber, series.Type));
-        Assert.Empty((await _client.GetSeriesAsync(Cif, SeriesType.Proforma))!);
+        Assert.Equal("PRF", Assert.Single((await _client.GetSeriesAsync(Cif, SeriesType.Proforma))!).Name);
+        Assert.Empty((await _client.GetSeriesAsync(Cif, SeriesType.Receipt))!);
+        Assert.Equal(2, (await _client.GetSeriesAsync(Cif))!.Count);
         Assert.Equal(new[] { ("Normala", 19m), ("Redusa", 9m) }, (await _client.GetTaxesAsync(Cif))!.Select(t => (t.Name, t.Percentage)));
 
         var email = new EmailDocument
@@ -152,6 +165,10 @@ public sealed class SmartBillTests : IAsyncLifetime
     {
         var stranger = new SmartBillCloudApiClient(_url, "shop@mail.test", "wrong");
         Assert.Equal("Authentication failed", (await Assert.ThrowsAsync<UnauthorizedAccessException>(() => stranger.GetTaxesAsync(Cif))).Message);
+        await Assert.ThrowsAsync<ServerException>(() => stranger.SendDocumentAsync(new EmailDocument
+        {
+            Type = DocumentType.Invoice, CompanyVatCode = Cif, SeriesName = "FCT", Number = "0001", To = "ana@mail.test", Subject = "S", BodyText = "B",
+        }));
 
         var empty = NewInvoice();
         empty.Products = [];
@@ -177,7 +194,7 @@ public sealed class SmartBillTests : IAsyncLifetime
 
         var toDelete = new PaymentToDelete { PaymentType = PaymentType.OrdinPlata, PaymentDate = new DateTime(2026, 12, 1) }.ToPaymentToDeleteDto();
         Assert.Equal(("Ordin de plată", "2026-12-01"), (toDelete.PaymentType, toDelete.PaymentDate));
-        Assert.Equal("OrdinPlata", new Payment { Type = PaymentType.OrdinPlata, Client = new Client(), Products = [] }.ToPaymentDto().Type);
+        Assert.Equal("Ordin de plată", new Payment { Type = PaymentType.OrdinPlata, Client = new Client(), Products = [] }.ToPaymentDto().Type);
         Assert.Equal("Cec", PaymentType.Cec.ToSbcString());
         Assert.Equal("Alta incasare", PaymentType.AltaIncasare.ToSbcString());
 

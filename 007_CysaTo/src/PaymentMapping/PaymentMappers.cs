@@ -17,8 +17,7 @@ namespace PaymentMapping
         /// <returns>A new instance of <see cref="PaymentDto"/> with the converted properties.</returns>
         internal static PaymentDto ToPaymentDto(this Payment i)
         {
-            // Type is sent as the enum member name via ToString, not through ToSbcString, so it
-            // differs from the labels used for invoice payments and deletions.
+            // Type is sent as the service's label, as for invoice payments and deletions.
             return new PaymentDto
             {
                 CompanyVatCode = i.CompanyVatCode,
@@ -35,7 +34,7 @@ namespace PaymentMapping
                 Value = i.Value,
                 Text = i.Text,
                 TranslatedText = i.TranslatedText,
-                Type = i.Type.ToString(),
+                Type = i.Type.ToSbcString(),
                 IsCash = i.IsCash,
                 Observation = i.Observation,
                 Invoices = ToInvoices(i.Invoices),
@@ -142,9 +141,8 @@ namespace PaymentMapping
         /// <returns>A list of ProductDto objects or null if the input Payment object is null.</returns>
         private static List<ProductDto>? ToProductListDto(Payment i)
         {
-            // The null-conditional only covers a null payment; a null Products list on a non-null
-            // payment still throws.
-            return i?.Products.Select(p => p.ToProductDto()).ToList();
+            // A null payment or a null Products list, as on a receipt against an invoice, gives null.
+            return i?.Products?.Select(p => p.ToProductDto()).ToList();
         }
     }
 }

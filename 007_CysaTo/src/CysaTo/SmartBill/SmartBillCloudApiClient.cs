@@ -95,11 +95,9 @@ namespace CysaTo.SmartBill
             request.AddParameter(name: "number", value: number, encode: true);
             request.AddHeader(name: "Accept", value: "application/octet-stream");
 
-            var restResponse = await _restClient.ExecuteAsync(request);
             // No typed body exists here, so error statuses are reported with an empty ErrorText.
-            CheckResponse(restResponse);
             // RawBytes can be null when the server sends no body.
-            return restResponse.RawBytes;
+            return await ExecuteBytesAsync(request);
         }
 
         /// <summary>
@@ -176,9 +174,7 @@ namespace CysaTo.SmartBill
             request.AddParameter(name: "seriesname", value: seriesName, encode: true);
             request.AddParameter(name: "number", value: number, encode: true);
             request.AddHeader(name: "Accept", value: "application/octet-stream");
-            var restResponse = await _restClient.ExecuteAsync(request);
-            CheckResponse(restResponse);
-            return restResponse.RawBytes;
+            return await ExecuteBytesAsync(request);
         }
 
         /// <summary>
@@ -319,11 +315,11 @@ namespace CysaTo.SmartBill
         {
             var request = new RestRequest(resource: "/series", method: Method.Get);
             request.AddParameter(name: "cif", value: cif, encode: true);
-            // The type filter is sent only when given, as the lower-cased enum name; for example,
-            // a value named Estimate is sent as "estimate".
+            // The type filter is sent only when given, as the series code its EnumMember declares
+            // ("f", "p" or "c"), written by the type's own JSON converter.
             if (seriesType.HasValue)
             {
-                request.AddParameter(name: "type", value: seriesType.Value.ToString().ToLower(), encode: true);
+                request.AddParameter(name: "type", value: JsonConvert.SerializeObject(seriesType.Value).Trim('"'), encode: true);
             }
 
             var response = await ExecuteTypedAsync<SeriesResponse>(request);
@@ -352,11 +348,11 @@ namespace CysaTo.SmartBill
         {
             var request = BuildPostRequest(uri: "/documents/sendemail", body: emailDoc.ToEmailDocumentDto());
             var response = await ExecuteSendDocumentAsync<SmartBillCloudSendDocumentResponse>(request);
-            // A null response also fails this check, because null != 0. So the method throws
-            // rather than returning, and the dereference after it always has a non-null response.
-            if (response?.Status.Code != 0)
+            // A null response or a missing Status also fails this check, because null != 0. So the
+            // method throws rather than returning, and the dereference after it always has a Status.
+            if (response?.Status?.Code != 0)
             {
-                throw new ServerException(response?.Status.Message ?? "Email could not be sent.");
+                throw new ServerException(response?.Status?.Message ?? "Email could not be sent.");
             }
 
             return response.Status.Message;
