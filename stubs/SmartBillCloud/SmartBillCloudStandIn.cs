@@ -6,6 +6,7 @@ using System.Collections.Concurrent;
 using System.Globalization;
 using System.Net.Http.Headers;
 using System.Text;
+using CysaTo.Common.Extensions;
 using CysaTo.SmartBill.Dto;
 using Microsoft.AspNetCore.Mvc;
 
@@ -273,18 +274,15 @@ public sealed class SmartBillStore
 
     /// <summary>
     /// The deletion names the payment type by its label ("Ordin de plată"), the creation by the
-    /// same label with its diacritics stripped by the client: both are folded to letters only
-    /// before they are compared.
+    /// same label with its diacritics stripped by the client, so the deletion's is stripped too.
     /// </summary>
     public string DeletePayment(PaymentToDeleteDto payment)
     {
-        static string Fold(string type) => new string(type.Replace(" de ", " ").Normalize(NormalizationForm.FormD)
-            .Where(char.IsAsciiLetter).ToArray()).ToLowerInvariant();
 
         lock (_sync)
         {
             var found = _payments.FirstOrDefault(p => p.Cif == payment.CompanyVatCode && p.Value == payment.PaymentValue
-                && Fold(p.Type) == Fold(payment.PaymentType) && p.Date == payment.PaymentDate
+                && p.Type == payment.PaymentType.RemoveDiacritics() && p.Date == payment.PaymentDate
                 && p.Invoices.Any(i => i.SeriesName == payment.InvoiceSeries && i.Number == payment.InvoiceNumber))
                 ?? throw new StandInError("No such payment");
             _payments.Remove(found);

@@ -56,8 +56,8 @@ namespace CysaTo.Database.LinqToDb.Extensions {
       if(!updateAllFields) return (update, deletedTime);
 
       // Concurrency members and DeletedAt are skipped so the entity's values do not overwrite the
-      // fresh Guid and deletion time set above. The primary key is the match condition, and columns marked SkipOnUpdate are
-      // never written.
+      // fresh Guid and deletion time set above. The primary key is the match condition, and
+      // columns marked SkipOnUpdate are never written.
       var columns = descriptor.Columns
         .Where(c => c.MemberName is not Constants.RowVersionEntityMemberName 
                     and not Constants.ConcurrententityMemberName

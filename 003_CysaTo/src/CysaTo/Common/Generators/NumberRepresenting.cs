@@ -201,9 +201,6 @@ namespace CysaTo.Common.Generators
                     if (c%100 > 20 && c%100 <= 99 || c > 10)
                         sb.Append(" ");
                     else sb.Append(" ");
-
-                    sb.Append(decimals <= 2 && !isMask ? _decades[0][decimals] : _oNumbers[decimals]);
-                    return;
                 }
 
                 // A lone 0 appends an empty string.
