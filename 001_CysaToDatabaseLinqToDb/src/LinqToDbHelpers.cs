@@ -318,6 +318,20 @@ public static class LinqToDbHelpers
         return dataContext.GetTable<TEntity>().Where(predicate);
     }
 
+    /// <summary>
+    /// Builds entity.Key1 == value1 && entity.Key2 == value2 over every primary-key column, with
+    /// the values read from the given entity, so a composite key matches only that entity's row.
+    /// Aggregate throws when the mapping has no primary-key column.
+    /// </summary>
+    internal static Expression PrimaryKeyFilter<TEntity>(EntityDescriptor entityDescriptor, ParameterExpression parameter, TEntity entity)
+    {
+        return entityDescriptor.Columns
+            .Where(c => c.IsPrimaryKey)
+            .Select(c => (Expression)Expression.Equal(Expression.PropertyOrField(parameter, c.MemberName),
+                Expression.Constant(c.MemberAccessor.GetValue(entity))))
+            .Aggregate(Expression.AndAlso);
+    }
+
     public static void NullGuard<TEntity>(IDataContext dc, TEntity obj)
         where TEntity : class, IBaseEntity, new()
     {

@@ -44,10 +44,13 @@ public class Counter : IBaseEntity
 }
 
 [Table("Pair")]
-public class Pair : IBaseEntity
+public class Pair : ISoftDeleteEntity, IConcurrentEntity
 {
     [PrimaryKey(1)] public int Left { get; set; }
     [PrimaryKey(2)] public int Right { get; set; }
+    [Column] public string? Label { get; set; }
+    [Column] public DateTime? DeletedAt { get; set; }
+    [Column] public Guid ConcurrencyStamp { get; set; }
 }
 
 [Table("Flag")]
@@ -71,6 +74,8 @@ public class DatabaseTests : IDisposable
         {
             _db.Insert(new Person { Name = name, Email = $"{name}@mail.test", PersonalCode = 1900101123456, ConcurrencyStamp = Guid.NewGuid() });
         }
+        _db.Insert(new Pair { Left = 1, Right = 1, Label = "a" });
+        _db.Insert(new Pair { Left = 1, Right = 2, Label = "b" });
     }
 
     public void Dispose() => _db.Dispose();
@@ -149,6 +154,9 @@ public class DatabaseTests : IDisposable
         Assert.Null(stored.DeletedAt);
         Assert.NotNull(stored.ModifiedAt);
         Assert.Equal(0, await _db.RestoreAsync(person));
+
+        Assert.Equal(1, _db.SoftDelete(new Pair { Left = 1, Right = 2 }));
+        Assert.Null(_db.GetTable<Pair>().Single(p => p.Right == 1).DeletedAt);
     }
 
     [Fact]
@@ -176,6 +184,9 @@ public class DatabaseTests : IDisposable
         _db.SoftDelete(deleted);
         Assert.Equal(0, _db.UpdateConcurrent(deleted));
 
+        Assert.Equal(1, _db.UpdateConcurrent(new Pair { Left = 1, Right = 2, Label = "c" }));
+        Assert.Equal("a", _db.GetTable<Pair>().Single(p => p.Right == 1).Label);
+
         Assert.Throws<EntityConcurrencyStampNotFoundException>(() => _db.UpdateConcurrent(new Flag()));
     }
 
@@ -188,6 +199,9 @@ public class DatabaseTests : IDisposable
         person.Name = "Async";
         Assert.Equal("Async", (await _db.UpdateWithEntityAsync(person))!.Name);
         Assert.Null(_db.UpdateWithEntity(new Person { Id = 99, Name = "Ghost" }));
+
+        var pair = _db.UpdateWithEntity(new Pair { Left = 1, Right = 2, Label = "c" })!;
+        Assert.Equal((2, "c"), (pair.Right, pair.Label));
     }
 
     [Fact]

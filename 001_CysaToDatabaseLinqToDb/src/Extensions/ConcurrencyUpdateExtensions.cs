@@ -65,11 +65,10 @@ public static class ConcurrencyUpdateExtensions
             }
             var param = Expression.Parameter(typeof(TEntity));
             // Key and stamp are taken from the entity as it was read, so together they form the
-            // optimistic-concurrency filter.
-            var pkv = primaryKeyColumnDescriptor.MemberAccessor.GetValue(entity);
+            // optimistic-concurrency filter. Every key column is matched, so a composite key
+            // updates only the entity's own row.
             var cv = concurrencyStampColumnDescriptor.MemberAccessor.GetValue(entity);
-            var lambda1 = Expression.Equal(Expression.PropertyOrField(param, primaryKeyColumnDescriptor.MemberName),
-                Expression.Constant(pkv));
+            var lambda1 = LinqToDbHelpers.PrimaryKeyFilter(entityDescriptor, param, entity);
             var lambda2 = Expression.Equal(Expression.PropertyOrField(param, concurrencyStampColumnDescriptor.MemberName),
                 Expression.Constant(cv));
             Expression lambda = Expression.AndAlso(lambda1, lambda2);

@@ -164,13 +164,12 @@ namespace CysaTo.Database.LinqToDb.Extensions
             }
 
             var anonymizedAtSetter = Expression.Lambda<Func<TEntity, DateTime?>>(Expression.PropertyOrField(parameter, anonymizedAtProp.MemberName), parameter);
-            // The by-ids path passes true and stamps UTC, while the single-entity path keeps the
-            // default false and stamps local time.
+            // The by-ids path passes true and stamps UTC, as the single-entity path does by default.
             updatable = updatable.Set(anonymizedAtSetter, useUtcForAnonymize ? DateTime.UtcNow : DateTime.Now);
             return updatable;
         }
 
-        private static void AnonymizeEntity<TEntity>(this TEntity entityToAnonymize, IList<AnonymizableProperty> anonymizableProperties, bool useUtcForAnonymize = false)
+        private static void AnonymizeEntity<TEntity>(this TEntity entityToAnonymize, IList<AnonymizableProperty> anonymizableProperties, bool useUtcForAnonymize = true)
             where TEntity : class, IAnonymizableEntity, new()
         {
             var mergedProperties = anonymizableProperties.MergeAnonymizableProperties<TEntity>();

@@ -136,16 +136,14 @@ namespace CysaTo.Database.LinqToDb.Extensions {
     }
 
     private static IQueryable<TEntity> GetQueryableByPrimaryKey<TEntity>(IDataContext dataContext, ParameterExpression param, TEntity entity) where TEntity : class, ISoftDeleteEntity, new() {
-      // Exactly one key column is used. An entity with no mapped key throws
-      // EntityPrimaryKeyNotFoundException before any query is built.
+      // Every key column is matched, so a composite key marks only the entity's own row. An
+      // entity with no mapped key throws EntityPrimaryKeyNotFoundException before any query is
+      // built.
       var primaryKeyColumn = LinqToDbHelpers.GetPrimaryKeyColumnDescriptor<TEntity>(dataContext)
         ?? throw new EntityPrimaryKeyNotFoundException();
       
       var exp = Expression.Lambda<Func<TEntity, bool>>(
-        Expression.Equal(
-          Expression.PropertyOrField(param, primaryKeyColumn.MemberName),
-          Expression.Constant(primaryKeyColumn.MemberAccessor.GetValue(entity))
-        ), param);
+        LinqToDbHelpers.PrimaryKeyFilter(dataContext.MappingSchema.GetEntityDescriptor(typeof(TEntity)), param, entity), param);
 
       return dataContext.GetTable<TEntity>().AsQueryable().Where(exp);
     }

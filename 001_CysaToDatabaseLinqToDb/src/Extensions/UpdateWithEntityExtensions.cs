@@ -27,15 +27,11 @@ namespace CysaTo.Database.LinqToDb.Extensions
             var entityDescriptor = dc.MappingSchema.GetEntityDescriptor(typeof(TEntity));
             var parameter = Expression.Parameter(typeof(TEntity));
 
-            // First throws when the mapping has no primary-key column. Only the first key column
-            // goes into the read-back filter, so any other key columns are not compared.
-            var memberInfo = entityDescriptor
-                .Columns
-                .First(c => c.IsPrimaryKey);
-
+            // Throws when the mapping has no primary-key column. Every key column goes into the
+            // read-back filter, so a composite key reads back the updated row itself.
             // Built before the update, so a key member that cannot be resolved throws before
             // anything is written.
-            var propertyExpression = Expression.PropertyOrField(parameter, memberInfo.MemberName);
+            var keyFilter = LinqToDbHelpers.PrimaryKeyFilter(entityDescriptor, parameter, obj);
 
             // The count of affected rows. Zero means no stored row matched, and the method then
             // returns null without querying.
@@ -45,16 +41,7 @@ namespace CysaTo.Database.LinqToDb.Extensions
                 ? null
                 : dc
                     .GetTable<TEntity>()
-                    .Where(Expression
-                            .Lambda<Func<TEntity, bool>>(
-                                Expression
-                                    .Equal(
-                                        propertyExpression,
-                                        Expression.Constant(memberInfo.MemberAccessor.GetValue(obj))
-                                    ),
-                                parameter
-                            )
-                    )
+                    .Where(Expression.Lambda<Func<TEntity, bool>>(keyFilter, parameter))
                     .FirstOrDefault();
         }
 
@@ -73,11 +60,7 @@ namespace CysaTo.Database.LinqToDb.Extensions
             var entityDescriptor = dc.MappingSchema.GetEntityDescriptor(typeof(TEntity));
             var parameter = Expression.Parameter(typeof(TEntity));
 
-            var memberInfo = entityDescriptor
-                .Columns
-                .First(c => c.IsPrimaryKey);
-
-            var propertyExpression = Expression.PropertyOrField(parameter, memberInfo.MemberName);
+            var keyFilter = LinqToDbHelpers.PrimaryKeyFilter(entityDescriptor, parameter, obj);
 
             // Follows the library-wide setting for resuming on the captured context.
             var updated = await dc.UpdateAsync(obj, token: cancellationToken)
@@ -87,16 +70,7 @@ namespace CysaTo.Database.LinqToDb.Extensions
                 ? null
                 : await dc
                     .GetTable<TEntity>()
-                    .Where(Expression
-                            .Lambda<Func<TEntity, bool>>(
-                                Expression
-                                    .Equal(
-                                        propertyExpression,
-                                        Expression.Constant(memberInfo.MemberAccessor.GetValue(obj))
-                                    ),
-                                parameter
-                            )
-                    )
+                    .Where(Expression.Lambda<Func<TEntity, bool>>(keyFilter, parameter))
                     .FirstOrDefaultAsync(cancellationToken)
                     .ConfigureAwait(Configuration.ContinueOnCapturedContext);
         }

@@ -199,7 +199,7 @@ namespace CysaTo.Database.LinqToDb.Repository
                     continue;
                 }
 
-                if (entity is not ISoftDeleteEntity softDelete) return;
+                if (entity is not ISoftDeleteEntity softDelete) continue;
                 softDelete.DeletedAt = DateTime.Now;
                 DataConnection!.Update(entity);
             }
@@ -216,7 +216,7 @@ namespace CysaTo.Database.LinqToDb.Repository
                     continue;
                 }
 
-                if (entity is not ISoftDeleteEntity softDelete) return;
+                if (entity is not ISoftDeleteEntity softDelete) continue;
                 softDelete.DeletedAt = DateTime.Now;
                 await DataConnection!.UpdateAsync(entity, token: cancellationToken);
             }
@@ -261,12 +261,19 @@ namespace CysaTo.Database.LinqToDb.Repository
         {
             if (!disposing) return;
             if (DataConnection == null) return;
-            // Pending writes are committed, not rolled back, before the connection is closed.
-            DataConnection!.CommitTransaction();
-            DataConnection.Dispose();
-            // After this, members that call ThrowIfNull throw, and a repeated Dispose returns
-            // early.
-            DataConnection = null!;
+            // Pending writes are committed, not rolled back, before the connection is closed; the
+            // connection is closed even when the commit throws.
+            try
+            {
+                DataConnection!.CommitTransaction();
+            }
+            finally
+            {
+                DataConnection.Dispose();
+                // After this, members that call ThrowIfNull throw, and a repeated Dispose returns
+                // early.
+                DataConnection = null!;
+            }
         }
 
         public async ValueTask DisposeAsync()
@@ -279,10 +286,16 @@ namespace CysaTo.Database.LinqToDb.Repository
         {
             if (!disposing) return;
             if (DataConnection == null) return;
-            // Same order as Dispose(bool): commit first, then dispose.
-            await DataConnection!.CommitTransactionAsync();
-            await DataConnection.DisposeAsync();
-            DataConnection = null!;
+            // Same order as Dispose(bool): commit first, then dispose, even when the commit throws.
+            try
+            {
+                await DataConnection!.CommitTransactionAsync();
+            }
+            finally
+            {
+                await DataConnection.DisposeAsync();
+                DataConnection = null!;
+            }
         }
 
         private void ThrowIfNull()

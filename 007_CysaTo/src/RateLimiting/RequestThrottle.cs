@@ -38,17 +38,18 @@ namespace RateLimiting
             // least the gap after the last.
             lock (syncRoot)
             {
-                // The first call never waits, since lastRequest starts at DateTime.MinValue.
+                // The first call never waits, since lastRequest starts at DateTime.MinValue. UTC
+                // does not step back when daylight saving time ends.
                 while (ElapsedSinceLastRequest() < minimumIntervalMs)
                     Thread.Sleep(50);
 
-                this.lastRequest = DateTime.Now;
+                this.lastRequest = DateTime.UtcNow;
             }
         }
 
         private double ElapsedSinceLastRequest()
         {
-            return (DateTime.Now - lastRequest).TotalMilliseconds;
+            return (DateTime.UtcNow - lastRequest).TotalMilliseconds;
         }
     }
 }

@@ -142,7 +142,7 @@ public class FileEncryption
         var intFileLength = (int)input.Length;
         var buffer = new byte[128 * 1024];
         var read = 0;
-        var bytesDone = 0;
+        var bytesDone = 0L;
 
         var rIV = new byte[16];
         // This must mirror EncryptFile: the IV first, then the salt.

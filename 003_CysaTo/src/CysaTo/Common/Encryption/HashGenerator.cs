@@ -43,6 +43,7 @@ public class HashGenerator
                 hashAlgorithm ??= MD5.Create();
                 var inputBytes = Encoding.UTF8.GetBytes(input);
                 var hash = hashAlgorithm?.ComputeHash(inputBytes);
+                hashAlgorithm.Dispose();
 
                 return hash == null
                     ? null
@@ -75,7 +76,7 @@ public class HashGenerator
     /// </summary>
     internal static byte[] DeriveKey(byte[] dataBytes, byte[] salt, int iterations, int size = 64)
     {
-        var rfc2898DeriveBytes = new Rfc2898DeriveBytes(dataBytes, salt, iterations);
+        using var rfc2898DeriveBytes = new Rfc2898DeriveBytes(dataBytes, salt, iterations);
         return rfc2898DeriveBytes.GetBytes(size);
     }
 

@@ -265,7 +265,7 @@ public static class StringExtensions
         {
             if (char.IsLetterOrDigit(input[i])) // Modify only letters and digits
             {
-                char replacementChar = "abcdefghijklmnopqrstuvwxyz"[random.Next(0, 25)]; // Random lowercase letter
+                char replacementChar = "abcdefghijklmnopqrstuvwxyz"[random.Next(0, 26)]; // Random lowercase letter
                 // Uppercase input stays uppercase, so "Ab1" could become "Qxk".
                 if (char.IsUpper(input[i]) && char.IsLetter(replacementChar)) // Check for uppercase letters
                 {

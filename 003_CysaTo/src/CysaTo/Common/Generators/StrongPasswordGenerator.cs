@@ -73,7 +73,7 @@ namespace CysaTo.Common.Generators
             {
                 var nextLeftGroupsOrderIdx = lastLeftGroupsOrderIdx == 0 
                     ? 0 
-                    : RandomNumberGenerator.GetInt32(0, lastLeftGroupsOrderIdx);
+                    : RandomNumberGenerator.GetInt32(0, lastLeftGroupsOrderIdx + 1);
 
                 var nextGroupIdx = leftGroupsOrder[nextLeftGroupsOrderIdx];
                 var lastCharIdx = charsLeftInGroup[nextGroupIdx] - 1;
